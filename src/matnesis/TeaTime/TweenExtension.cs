@@ -107,7 +107,7 @@ namespace matnesis.TeaTime
     {
         TeaTime tt;
         public ttWaitForCompletion(TeaTime tt) { this.tt = tt; }
-        public override bool keepWaiting { get { return tt.IsCompleted; } }
+        public override bool keepWaiting { get { return !tt.IsCompleted; } }
     }
 
     /// <summary>
