@@ -10,7 +10,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator *(Vector2 v, float f) => new Vector2(v.x * f, v.y * f);
-        public override string ToString() => $"({x:F1}, {y:F1})";
     }
 
     public struct Vector3
@@ -32,7 +31,7 @@ namespace UnityEngine
         {
             Vector3 d = target - current;
             float m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0 ? target : current + d * (maxDistanceDelta / m);
+            return m <= maxDistanceDelta ? target : current + d * (maxDistanceDelta / m);
         }
     }
 
