@@ -111,8 +111,8 @@ public class player : MonoBehaviour
             }
         }
         // Pickup parents the loot to the player and marks it held, which also stops the other
-        // player's trigger from registering it.
-        if (monedaenArea != null && Input.GetButtonDown(axisJugadorBX))
+        // player's trigger from registering it or grabbing it while still touching it.
+        if (monedaenArea != null && Input.GetButtonDown(axisJugadorBX) && monedaenArea.GetComponent<CoinCharacter>().estaAgarrado == false)
         {
             monedaenArea.transform.SetParent(gameObject.transform);
             monedaenArea.GetComponent<CoinCharacter>().estaAgarrado = true;

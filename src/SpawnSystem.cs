@@ -58,20 +58,20 @@ public class SpawnSystem : MonoBehaviour
 
         // Spawn System of the coins
 
-        timerA = this.tt().Add(spawnTimeCoinsA, (t) =>
+        timerA = this.tt().Add(() => spawnTimeCoinsA, (t) =>
        {
            CreateCoins(1);
            spawnTimeCoinsA = Random.Range(timeSpawnMinA, timeSpawnMaxA);
        }).Repeat();
 
-        timerB = this.tt().Add(spawnTimeCoinsB, (t) =>
+        timerB = this.tt().Add(() => spawnTimeCoinsB, (t) =>
          {
              CreateCoins(2);
              spawnTimeCoinsB = Random.Range(timeSpawnMinB, timeSpawnMaxB);
 
          }).Repeat();
 
-        timerC = this.tt().Add(spawnTimeCoinsC, (t) =>
+        timerC = this.tt().Add(() => spawnTimeCoinsC, (t) =>
          {
              CreateCoins(3);
              spawnTimeCoinsC = Random.Range(timeSpawnMinC, timeSpawnMaxC);
@@ -127,7 +127,7 @@ public class SpawnSystem : MonoBehaviour
                     newGameObj.transform.position = Vector3.MoveTowards(newGameObj.transform.position,
          spawnCoins[pos].position, speedyBoii * Time.deltaTime);
 
-                    if (newGameObj.transform.position == spawnCoins[Random.Range(0, spawnCoins.Length)].position)
+                    if (newGameObj.transform.position == spawnCoins[pos].position)
                     {
                         t.EndLoop();
                     }
@@ -143,7 +143,7 @@ public class SpawnSystem : MonoBehaviour
                     newGameObj.transform.position = Vector3.MoveTowards(newGameObj.transform.position,
              spawnCoins[pos].position, speedyBoii * Time.deltaTime);
 
-                    if (newGameObj.transform.position == spawnCoins[Random.Range(0, spawnCoins.Length)].position)
+                    if (newGameObj.transform.position == spawnCoins[pos].position)
                     {
                         t.EndLoop();
                     }
@@ -159,7 +159,7 @@ public class SpawnSystem : MonoBehaviour
              spawnCoins[pos].position, speedyBoii * Time.deltaTime);
 
 
-                    if (newGameObj.transform.position == spawnCoins[Random.Range(0, spawnCoins.Length)].position)
+                    if (newGameObj.transform.position == spawnCoins[pos].position)
                     {
                         t.EndLoop();
                     }

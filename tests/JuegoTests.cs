@@ -111,6 +111,15 @@ public class JuegoTests
         Assert.Null(p1.Dinero);
         Assert.Equal(20, p1.playerSpeed);
         Assert.False(oro.GetComponent<CoinCharacter>().estaAgarrado);
+        // Both touch it while free; once one grabs it, the other can't.
+        p1.transform.position = p2.transform.position = new Vector3(0, 40, 0);
+        Correr(1);
+        p1.transform.position = p2.transform.position = oro.transform.position;
+        Correr(1);
+        Correr(1, ("J1BX", 1));
+        Correr(1, ("J2BX", 1));
+        Assert.Null(p2.Dinero);
+        Assert.Same(oro, p1.Dinero);
     }
 
     [Fact]
@@ -136,6 +145,15 @@ public class JuegoTests
     public void LosTresRelojesSueltanBotinQueVaAUnPunto()
     {
         Uno<menuuu>().jugar();
+        // Each delay is drawn again after a spawn: 1 s first, then 3 s.
+        SpawnSystem spawn = Uno<SpawnSystem>();
+        spawn.timeSpawnMinA = 1;
+        spawn.timeSpawnMaxA = 2;
+        Correr(1);
+        spawn.timeSpawnMinA = 3;
+        spawn.timeSpawnMaxA = 4;
+        Correr(100);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<CoinCharacter>().Count(c => c.money == 1));
         Correr(300);
         CoinCharacter[] botin = UnityEngine.Object.FindObjectsOfType<CoinCharacter>();
         Assert.Equal(new[] { 1, 3, 7 }, botin.Select(c => c.money).Distinct().OrderBy(m => m));

@@ -32,6 +32,11 @@ namespace matnesis.TeaTime
         public TeaTime Add(Action<ttHandler> callback) { return Add(0, callback); }
 
         /// <summary>
+        /// Waits the seconds that timeByFunc gives each time the step starts, then calls back once.
+        /// </summary>
+        public TeaTime Add(Func<float> timeByFunc, Action<ttHandler> callback) { return Queue(new ttTask { timeByFunc = timeByFunc, callbackWithHandler = callback }); }
+
+        /// <summary>
         /// Calls back once a frame for that long, or until the callback calls EndLoop.
         /// </summary>
         public TeaTime Loop(float duration, Action<ttHandler> callback) { return Queue(new ttTask { isLoop = true, time = duration, callbackWithHandler = callback }); }
@@ -75,6 +80,7 @@ namespace matnesis.TeaTime
             for (int i = 0; i < _tasks.Count; i++)
             {
                 ttTask task = _tasks[i];
+                if (task.timeByFunc != null) task.time = task.timeByFunc();
                 ttHandler handler = new ttHandler { self = this, isLooping = task.isLoop, timeSinceStart = task.isLoop ? 0 : task.time };
                 if (!task.isLoop && task.time > 0) yield return ttYield.Seconds(task.time);
                 while (true)
