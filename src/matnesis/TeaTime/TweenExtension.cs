@@ -65,7 +65,7 @@ namespace matnesis.TeaTime
         /// Polls the condition through a new unkeyed queue on the same MonoBehaviour, then waits
         /// for that queue.
         /// </summary>
-        public void Wait(Func<bool> condition, float checkDelay) { Wait(TeaTimeExtensions.tt(self._instance).Wait(condition, checkDelay)); }
+        public void Wait(Func<bool> condition, float checkDelay) { Wait(self._instance.tt().Wait(condition, checkDelay)); }
     }
 
     public static class TeaTimeExtensions
